@@ -1,0 +1,6 @@
+namespace clDeclare {
+    public class cRefData {
+        public double Tdew;
+        public double DTsuph;
+    }
+}

@@ -13,7 +13,7 @@ namespace clUtilTherm {
 
         public static double CalcLMTD(double DT1, double DT2, ref long lngErr, ref string sErrMsg) {
             //LMTD
-            double LMTD_temp = -1.0000000409184788E+35;
+            double dblLMTD = -1.0000000409184788E+35;
             const string sFunctName = "CalcLMTD";
             try {
                 lngErr = 0;
@@ -21,23 +21,23 @@ namespace clUtilTherm {
                 if (DT1 * DT2 < 0) {
                     lngErr = 500000;
                     sErrMsg = clUtilities.cExceptions.FormatMessage("", "W5577", null, null, -999);
-                    return LMTD_temp;
+                    return dblLMTD;
                 }
                 if (System.Math.Abs(DT1 - DT2) <= 0.01) {
-                    LMTD_temp = System.Math.Abs(DT1);
+                    dblLMTD = System.Math.Abs(DT1);
                 } else {
-                    LMTD_temp = (System.Math.Abs(DT1) - System.Math.Abs(DT2)) / System.Math.Log(DT1 / DT2);
+                    dblLMTD = (System.Math.Abs(DT1) - System.Math.Abs(DT2)) / System.Math.Log(DT1 / DT2);
                 }
 
-                return LMTD_temp;
+                return dblLMTD;
             } catch (Exception ex) {
                 clUtilities.cExceptions.ManageError(sFunctName, ex, ref lngErr, ref sErrMsg);
-                return LMTD_temp;
+                return dblLMTD;
             }
         }
 
         public static double Get_TFactor(int iType, double Tspi, double Tspo, double TRi, double TRo, ref long lngErr, ref string sErrMsg) {
-            double Tfactor_temp = -1.0000000409184788E+35;
+            double dblTfactor = -1.0000000409184788E+35;
             double P = -1.0000000409184788E+35;
             double R = -1.0000000409184788E+35;
             const string sFunctName = "Get_TFactor";
@@ -49,12 +49,12 @@ namespace clUtilTherm {
                 if (R < 0) {
                     R = 0;
                 }
-                Tfactor_temp = Get_TFactor_RP(iType, R, P, ref lngErr, ref sErrMsg);
+                dblTfactor = Get_TFactor_RP(iType, R, P, ref lngErr, ref sErrMsg);
 
-                return Tfactor_temp;
+                return dblTfactor;
             } catch (Exception ex) {
                 clUtilities.cExceptions.ManageError(sFunctName, ex, ref lngErr, ref sErrMsg);
-                return Tfactor_temp;
+                return dblTfactor;
             }
         }
 
@@ -163,7 +163,7 @@ namespace clUtilTherm {
         }
 
         public static double CalcNextRefTemp(int J, double[] v_rTdewOld, double[] v_M, double Tnew) {
-            double CalcNextRefTemp_temp = -1.0000000409184788E+35;
+            double dblNextRefTemp = -1.0000000409184788E+35;
             double a = -1.0000000409184788E+35;
             double C = -1.0000000409184788E+35;
             double dblMinHTCp = 1.0000000409184788E+35;
@@ -174,8 +174,8 @@ namespace clUtilTherm {
 
             // only first refrigerant
             if (J == 0) {
-                CalcNextRefTemp_temp = Tnew;
-                return CalcNextRefTemp_temp;
+                dblNextRefTemp = Tnew;
+                return dblNextRefTemp;
             }
 
             // one ore more other refrigerants
@@ -199,24 +199,24 @@ namespace clUtilTherm {
             //weighed average
             if (boMinHTCp) {
                 if (boMinHTCn) {
-                    CalcNextRefTemp_temp = (System.Math.Abs(dblMinHTCn) * a + dblMinHTCp * C) / (System.Math.Abs(dblMinHTCn) + dblMinHTCp);
+                    dblNextRefTemp = (System.Math.Abs(dblMinHTCn) * a + dblMinHTCp * C) / (System.Math.Abs(dblMinHTCn) + dblMinHTCp);
                 } else {
-                    CalcNextRefTemp_temp = Tnew;
+                    dblNextRefTemp = Tnew;
                 }
             } else {
-                CalcNextRefTemp_temp = Tnew;
+                dblNextRefTemp = Tnew;
             }
 
 
-            return CalcNextRefTemp_temp;
+            return dblNextRefTemp;
         }
 
         public static double GetMarginHTC(cRefData RP) {
-            double GetMarginHTC_temp = -1.0000000409184788E+35;
+            double dblMarginHTC = -1.0000000409184788E+35;
             double dblVapourMargin = RP.Tdew;
             double dblSuperheatMargin = RP.DTsuph;
 
-            return GetMarginHTC_temp;
+            return dblMarginHTC;
         }
 
         public static void CheckFreezPoint(double Twall, double dblFP, bool boStopAll, ref long lngErr, ref string sErrMsg, bool boR1 = true, bool boR1Nom = true) {
@@ -269,22 +269,22 @@ namespace clUtilTherm {
         }
 
         public static bool Get_FlowConfiguration(int iConfig, int FlowType) {
-            bool Get_FlowConfiguration_temp = false;
+            bool boFlowConfiguration = false;
 
             double dblFlowType = Convert.ToDouble(FlowType);
             if ((iConfig == 0) || (iConfig == 2)) {
                 //(counterflow or cross flow
                 if (System.Math.Round(dblFlowType, 3) == 0) {
-                    Get_FlowConfiguration_temp = false;
+                    boFlowConfiguration = false;
                 } else {
-                    Get_FlowConfiguration_temp = true;
+                    boFlowConfiguration = true;
                 }
             } else {
                 //parallel (iConfig == 1) or multi pass parallel flow (iConfig == 3)
-                Get_FlowConfiguration_temp = true;
+                boFlowConfiguration = true;
             }
 
-            return Get_FlowConfiguration_temp;
+            return boFlowConfiguration;
         }
 
         public static void CheckMinTWall(double wTo, double Tdew, double minTWall, ref long lngErr, ref string sErrMsg, bool boR1Nom = false) {

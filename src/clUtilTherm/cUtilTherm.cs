@@ -164,8 +164,8 @@ namespace clUtilTherm {
 
         public static double CalcNextRefTemp(int J, double[] v_rTdewOld, double[] v_M, double Tnew) {
             double dblNextRefTemp = -1.0000000409184788E+35;
-            double a = -1.0000000409184788E+35;
-            double C = -1.0000000409184788E+35;
+            double dblTdewP = -1.0000000409184788E+35;
+            double dblTdewN = -1.0000000409184788E+35;
             double dblMinHTCp = 1.0000000409184788E+35;
             double dblMinHTCn = -1.0000000409184788E+35;
             bool boMinHTCp = false;
@@ -183,14 +183,14 @@ namespace clUtilTherm {
                 if (v_M[m] >= 0) {
                     if (v_M[m] < dblMinHTCp) {
                         dblMinHTCp = v_M[m];
-                        a = v_rTdewOld[m];
+                        dblTdewP = v_rTdewOld[m];
                         boMinHTCp = true;
                     }
                     //Else: do nothing
                 } else {
                     if (v_M[m] > dblMinHTCn) {
                         dblMinHTCn = v_M[m];
-                        C = v_rTdewOld[m];
+                        dblTdewN = v_rTdewOld[m];
                         boMinHTCn = true;
                     }
                     //Else: do nothing
@@ -199,7 +199,7 @@ namespace clUtilTherm {
             //weighed average
             if (boMinHTCp) {
                 if (boMinHTCn) {
-                    dblNextRefTemp = (System.Math.Abs(dblMinHTCn) * a + dblMinHTCp * C) / (System.Math.Abs(dblMinHTCn) + dblMinHTCp);
+                    dblNextRefTemp = (System.Math.Abs(dblMinHTCn) * dblTdewP + dblMinHTCp * dblTdewN) / (System.Math.Abs(dblMinHTCn) + dblMinHTCp);
                 } else {
                     dblNextRefTemp = Tnew;
                 }

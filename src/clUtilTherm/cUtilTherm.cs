@@ -271,10 +271,9 @@ namespace clUtilTherm {
         public static bool Get_FlowConfiguration(int iConfig, int FlowType) {
             bool boFlowConfiguration = false;
 
-            double dblFlowType = Convert.ToDouble(FlowType);
             if ((iConfig == 0) || (iConfig == 2)) {
                 //(counterflow or cross flow
-                if (System.Math.Round(dblFlowType, 3) == 0) {
+                if (FlowType == 0) {
                     boFlowConfiguration = false;
                 } else {
                     boFlowConfiguration = true;
